@@ -1,0 +1,8 @@
+namespace Widgets.Core;
+
+public enum TextAlignment
+{
+    Start,
+    Center,
+    End,
+}
