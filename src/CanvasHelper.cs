@@ -49,7 +49,7 @@ public class CanvasHelper
 
         // The shape is closed, so the last point joins back to the start at (a, a) and only three
         // more corners are listed.
-        Elements.Add(new ShapeUnit((a, a), isClosed: true, stroke, strokeColor,
+        Elements.Add(new ShapeUnit((a, a), isOutline: true, stroke, strokeColor,
             new Polyline(
                 (ax, a),
                 (ax, ay),
