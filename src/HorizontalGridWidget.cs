@@ -68,6 +68,23 @@ public partial class HorizontalGridWidget : ContainerWidget
     }
   }
 
+  /// <summary>
+  /// Sizes and places one child at x and returns the room it took: left + width + right.
+  /// </summary>
+  private float LayoutChild(AWidget child, float x, float pixelsPerPercent)
+  {
+    var constraints = child.Constraints;
+    var (left, width) = CalculateSize(OverflowWidget.GetterForWidth(child),
+      (out float proportion) => LayoutParamsUtils.TryGetWidthProportional(constraints, out proportion),
+      pixelsPerPercent,
+      (out float l) => LayoutParamsUtils.TryGetLeft(constraints, out l));
+    var (top, height) = OverflowWidget.CalculateVerticalSize(Height - Padding.Vertical, child);
+    LayoutParamsUtils.TryGetRight(constraints, out float right);
+    child.Size = (width, height);
+    child.Position = (x + left, Padding.Top + top);
+    return left + width + right;
+  }
+
   internal static (float X, float Width) CalculateSize(OverflowWidget.TryGetValueDelegate tryGetWidth, 
     OverflowWidget.TryGetValueDelegate tryGetWidthProportional, float pixelPerPercent, 
     OverflowWidget.TryGetValueDelegate tryGetLeft)

@@ -75,6 +75,22 @@ namespace Widgets.Ext
         }
 
         /// <summary>
+        /// Sizes and places one child at x and returns the room it took: left + width + right.
+        /// </summary>
+        private float LayoutChild(AWidget child, float x)
+        {
+            var constraints = child.Constraints;
+            var (left, width) = CalculateSize(OverflowWidget.GetterForWidth(child),
+                (out float l) => LayoutParamsUtils.TryGetLeft(constraints, out l),
+                child.Width);
+            var (top, height) = OverflowWidget.CalculateVerticalSize(Height - Padding.Vertical, child);
+            LayoutParamsUtils.TryGetRight(constraints, out float right);
+            child.Size = (width, height);
+            child.Position = (x + left, Padding.Top + top);
+            return left + width + right;
+        }
+
+        /// <summary>
         /// Returns the child's left offset and its width, falling back to defaultWidth when the
         /// child gives no width; left stays 0 when absent.
         /// </summary>

@@ -80,6 +80,28 @@ namespace Widgets.Ext
             return (x, width);
         }
 
+        /// <summary>
+        /// The child's x and width inside the available width, from its width and left/right
+        /// constraints.
+        /// </summary>
+        internal static (float x, float width) CalculateHorizontalSize(float parentAvailableWidth, AWidget child)
+        {
+            return CalculateSize(parentAvailableWidth, GetterForWidth(child),
+                (out float left) => LayoutParamsUtils.TryGetLeft(child.Constraints, out left),
+                (out float right) => LayoutParamsUtils.TryGetRight(child.Constraints, out right));
+        }
+
+        /// <summary>
+        /// The child's y and height inside the available height, from its height and top/bottom
+        /// constraints.
+        /// </summary>
+        internal static (float y, float height) CalculateVerticalSize(float parentAvailableHeight, AWidget child)
+        {
+            return CalculateSize(parentAvailableHeight, GetterForHeight(child),
+                (out float top) => LayoutParamsUtils.TryGetTop(child.Constraints, out top),
+                (out float bottom) => LayoutParamsUtils.TryGetBottom(child.Constraints, out bottom));
+        }
+
         internal static TryGetValueDelegate GetterForWidth(AWidget child)
         {
             return Getter(child, w => w.Width, "use_actual_width", "width");

@@ -74,6 +74,23 @@ public class VerticalGridWidget : ContainerWidget
             y += Spacing;
         }
     }
+
+    /// <summary>
+    /// Sizes and places one child at y and returns the room it took: top + height + bottom.
+    /// </summary>
+    private float LayoutChild(AWidget child, float y, float pixelsPerPercent)
+    {
+        var constraints = child.Constraints;
+        var (top, height) = HorizontalGridWidget.CalculateSize(OverflowWidget.GetterForHeight(child),
+            (out float proportion) => LayoutParamsUtils.TryGetHeightProportional(constraints, out proportion),
+            pixelsPerPercent,
+            (out float t) => LayoutParamsUtils.TryGetTop(constraints, out t));
+        var (left, width) = OverflowWidget.CalculateHorizontalSize(Width - Padding.Horizontal, child);
+        LayoutParamsUtils.TryGetBottom(constraints, out float bottom);
+        child.Size = (width, height);
+        child.Position = (Padding.Left + left, y + top);
+        return top + height + bottom;
+    }
 }
 
 // ReSharper disable once InconsistentNaming
@@ -159,5 +176,21 @@ public class VerticalStackWidget : ContainerWidget
         {
             Height = maxY;
         }
+    }
+
+    /// <summary>
+    /// Sizes and places one child at y and returns the room it took: top + height + bottom.
+    /// </summary>
+    private float LayoutChild(AWidget child, float y)
+    {
+        var constraints = child.Constraints;
+        var (top, height) = HorizontalStackWidget.CalculateSize(OverflowWidget.GetterForHeight(child),
+            (out float t) => LayoutParamsUtils.TryGetTop(constraints, out t),
+            child.Height);
+        var (left, width) = OverflowWidget.CalculateHorizontalSize(Width - Padding.Horizontal, child);
+        LayoutParamsUtils.TryGetBottom(constraints, out float bottom);
+        child.Size = (width, height);
+        child.Position = (Padding.Left + left, y + top);
+        return top + height + bottom;
     }
 }
