@@ -36,7 +36,7 @@ namespace Widgets.Ext
 
         private void LayoutInternal()
         {
-            float availableWidth = Width;
+            float availableWidth = Width - Padding.Horizontal;
             // Before the container has a usable width, every child would wrap onto its own line,
             // so layout is skipped.
             if (availableWidth < 0.1)
@@ -46,7 +46,7 @@ namespace Widgets.Ext
 
             var currentLine = new List<(Vector2 size, AWidget widget)>();
             float currentLineWidth = 0;
-            float y = 0;
+            float y = Padding.Top;
             foreach (var widget in widgets)
             {
                 var measured = MeasureChild(widget);
@@ -83,7 +83,7 @@ namespace Widgets.Ext
             }
             // Height follows the content only when the constraints ask for the actual height.
             if (Constraints.UseActualHeight)
-                Height = y;
+                Height = y + Padding.Bottom;
         }
 
         /// <summary>
@@ -94,7 +94,7 @@ namespace Widgets.Ext
         {
             float maxHeight = line.Max(it => it.size.Y);
 
-            float x = 0;
+            float x = Padding.Left;
             foreach (var (size, widget) in line)
             {
                 var (top, height) = OverflowWidget.CalculateVerticalSize(maxHeight, widget);

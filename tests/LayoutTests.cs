@@ -161,5 +161,12 @@ public class LayoutTests
         Check.Placed(b, 45, 0, 40, 10);
         Check.Placed(c, 0, 10, 40, 10);
         Assert.Equal(20, wrap.Height);
+
+        wrap.Padding = new Thickness(2, 3, 2, 1);
+
+        Check.Placed(a, 2, 3, 40, 10);
+        Check.Placed(b, 47, 3, 40, 10);
+        Check.Placed(c, 2, 13, 40, 10);
+        Assert.Equal(24, wrap.Height);
     }
 }
