@@ -10,6 +10,7 @@ namespace Widgets.Ext;
 public class LongLeftClickGesture: AGesture
 {
     private bool _down;
+    private int _presses;
     private readonly Action? _action;
 
     public LongLeftClickGesture(Action? action = null)
@@ -25,10 +26,12 @@ public class LongLeftClickGesture: AGesture
                 case FingerDownEvent:
                 case MouseDownEvent:
                     _down = true;
+                    var press = ++_presses;
                     // async void: the handler returns at once, and the up event clears _down
-                    // during the wait, which cancels the action.
+                    // during the wait, which cancels the action; so does a later press, which
+                    // starts a wait of its own.
                     await Task.Delay(1000);
-                    if (!_down)
+                    if (!_down || press != _presses)
                     {
                         break;
                     }

@@ -110,6 +110,9 @@ public class ControlTests
         var tapped = 0;
         var hold = new LongLeftClickGesture(() => Interlocked.Increment(ref held));
         var tap = new LongLeftClickGesture(() => Interlocked.Increment(ref tapped));
+        var clock = System.Diagnostics.Stopwatch.StartNew();
+        var pressedAgainAt = -1L;
+        var again = new LongLeftClickGesture(() => Interlocked.Exchange(ref pressedAgainAt, clock.ElapsedMilliseconds));
 
         hold.OnEvent(new MouseDownEvent(0, 0));
         tap.OnEvent(new FingerDownEvent(0, 0));
@@ -117,9 +120,19 @@ public class ControlTests
         Assert.Equal(0, Volatile.Read(ref held));
         tap.OnEvent(new FingerUpEvent(0, 0));
 
+        // Released and pressed again half a second into a press: only the second press counts, so
+        // the action waits a full second from it.
+        again.OnEvent(new MouseDownEvent(0, 0));
+        await Task.Delay(500);
+        again.OnEvent(new MouseUpEvent(0, 0));
+        var secondPressAt = clock.ElapsedMilliseconds;
+        again.OnEvent(new MouseDownEvent(0, 0));
+
         await Check.Eventually(() => Volatile.Read(ref held) == 1);
         await Task.Delay(200);
         Assert.Equal(0, Volatile.Read(ref tapped));
+        await Check.Eventually(() => Interlocked.Read(ref pressedAgainAt) >= 0);
+        Assert.True(pressedAgainAt - secondPressAt >= 950, $"fired {pressedAgainAt - secondPressAt} ms after the second press");
     }
 
     [Fact]
