@@ -138,7 +138,7 @@ public partial class HorizontalGridWidget : ContainerWidget
 
     // When there is no free space, or every child has a fixed width (total proportion 0), it
     // returns 0. For example, 300 free pixels shared by proportions 1 and 2 gives 100 per unit.
-    return freeParentWidth > 0 ? freeParentWidth / totalProportion : 0;
+    return freeParentWidth > 0 && totalProportion > 0 ? freeParentWidth / totalProportion : 0;
   }
   
   internal static IReadOnlyList<AWidget> Ordered(IReadOnlyList<AWidget> widgets)
