@@ -89,16 +89,15 @@ public class BorderWidget: CanvasWidget
         // near-transparent black layers overlap, so the shadow darkens toward the shape.
         for (var i = 0; i < _shadow; i++)
         {
-            var s = BuildShape(
+            yield return BuildShape(
                 left - i * 0.5,
                 top + i,
                 right + i * 0.5,
                 bottom + i,
-                (RgbaColor)((byte)0, (byte)0, (byte)0, (byte)12),
+                (0, 0, 0, 12),
                 0,
-                (RgbaColor)0u
+                0u
                 );
-            yield return s;
         }
 
         yield return BuildShape(

@@ -74,7 +74,7 @@ public class DrawHelper
   public void FillRoundRect(double x, double y, double w, double h, double radius, RgbaColor color)
   {
     // A zero stroke thickness and a zero color give a fill with no visible outline.
-    _units.Add(BuildRoundRectShape(x, y, x + w, y + h, radius, color, 0, (RgbaColor)0u));
+    _units.Add(BuildRoundRectShape(x, y, x + w, y + h, radius, color, 0, 0u));
   }
 
   private static ShapeUnit BuildRoundRectShape(double x1, double y1, double x2, double y2,

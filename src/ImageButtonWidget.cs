@@ -93,7 +93,7 @@ namespace Widgets.Ext
             WidgetUtils.Subscribe(BorderStrokeThicknessValue, v => _border.StrokeThickness = v);
 
             // ReSharper disable once VirtualMemberCallInConstructor
-            Widgets = ((AWidget)_border, (AWidget)_animationBorder, (AWidget)_imageWidget);
+            Widgets = (_border, _animationBorder, _imageWidget);
             Gestures.Add(new DefaultButtonGesture(this)
             {
                 AnimateDown = () => _animationBorder.Visible = AnimateInteractions,
