@@ -44,21 +44,21 @@ namespace Widgets.Ext
             switch (ImageAlignment)
             {
                 case ImageAlignment.InnerCenter:
-                    double imageAspectX = width / Image.PixelWidth;
-                    double imageAspectY = height / Image.PixelHeight;
-                    double widthAspect = System.Math.Min(imageAspectX, imageAspectY);
-                    imageWidth = Image.PixelWidth * widthAspect;
-                    imageHeight = Image.PixelHeight * widthAspect;
+                    double scaleX = width / Image.PixelWidth;
+                    double scaleY = height / Image.PixelHeight;
+                    double scale = System.Math.Min(scaleX, scaleY);
+                    imageWidth = Image.PixelWidth * scale;
+                    imageHeight = Image.PixelHeight * scale;
                     x = width / 2 - imageWidth / 2;
                     y = height / 2 - imageHeight / 2;
                     break;
 
                 case ImageAlignment.InnerBottom:
-                    imageAspectX = width / Image.PixelWidth;
-                    imageAspectY = height / Image.PixelHeight;
-                    widthAspect = System.Math.Min(imageAspectX, imageAspectY);
-                    imageWidth = Image.PixelWidth * widthAspect;
-                    imageHeight = Image.PixelHeight * widthAspect;
+                    scaleX = width / Image.PixelWidth;
+                    scaleY = height / Image.PixelHeight;
+                    scale = System.Math.Min(scaleX, scaleY);
+                    imageWidth = Image.PixelWidth * scale;
+                    imageHeight = Image.PixelHeight * scale;
                     x = width / 2 - imageWidth / 2;
                     // The bottom variants are centred across the width and line the image's bottom
                     // up with the widget's bottom edge.
@@ -66,21 +66,21 @@ namespace Widgets.Ext
                     break;
 
                 case ImageAlignment.OuterCenter:
-                    imageAspectX = width / Image.PixelWidth;
-                    imageAspectY = height / Image.PixelHeight;
-                    widthAspect = System.Math.Max(imageAspectX, imageAspectY);
-                    imageWidth = Image.PixelWidth * widthAspect;
-                    imageHeight = Image.PixelHeight * widthAspect;
+                    scaleX = width / Image.PixelWidth;
+                    scaleY = height / Image.PixelHeight;
+                    scale = System.Math.Max(scaleX, scaleY);
+                    imageWidth = Image.PixelWidth * scale;
+                    imageHeight = Image.PixelHeight * scale;
                     x = width / 2 - imageWidth / 2;
                     y = height / 2 - imageHeight / 2;
                     break;
 
                 case ImageAlignment.OuterBottom:
-                    imageAspectX = width / Image.PixelWidth;
-                    imageAspectY = height / Image.PixelHeight;
-                    widthAspect = System.Math.Max(imageAspectX, imageAspectY);
-                    imageWidth = Image.PixelWidth * widthAspect;
-                    imageHeight = Image.PixelHeight * widthAspect;
+                    scaleX = width / Image.PixelWidth;
+                    scaleY = height / Image.PixelHeight;
+                    scale = System.Math.Max(scaleX, scaleY);
+                    imageWidth = Image.PixelWidth * scale;
+                    imageHeight = Image.PixelHeight * scale;
                     x = width / 2 - imageWidth / 2;
                     y = height - imageHeight;
                     break;

@@ -28,12 +28,12 @@ namespace Widgets.Ext
     /// </summary>
     public static TransformedDrawHelper InnerCenter(DrawHelper dh, float width, float height)
     {
-      float deltaX = dh.Width / width;
-      float deltaY = dh.Height / height;
-      var delta = Math.Min(deltaX, deltaY);
-      float shiftX = (dh.Width - width * delta) /2f;
-      float shiftY = (dh.Height - height * delta) / 2f;
-      return new TransformedDrawHelper(dh, shiftX, shiftY, delta, width, height);
+      float scaleX = dh.Width / width;
+      float scaleY = dh.Height / height;
+      var scale = Math.Min(scaleX, scaleY);
+      float shiftX = (dh.Width - width * scale) /2f;
+      float shiftY = (dh.Height - height * scale) / 2f;
+      return new TransformedDrawHelper(dh, shiftX, shiftY, scale, width, height);
     }
 
     protected override Vector2 TransformPoint(Vector2 vector)

@@ -30,8 +30,8 @@ namespace Widgets.Ext
       var (newX, newY) = TransformPoint(new Vector2(x, y));
       // Width and height go through TransformSize, not TransformPoint, so offsets are not added to
       // extents.
-      var (newSize, newH) = TransformSize(new Vector2(w, h));
-      _dh.DrawImage(img, newX, newY, newSize, newH, angle);
+      var (newW, newH) = TransformSize(new Vector2(w, h));
+      _dh.DrawImage(img, newX, newY, newW, newH, angle);
     }
 
     public void DrawRect(double x, double y, double w, double h, float stroke, RgbaColor color)
