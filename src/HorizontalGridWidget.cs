@@ -86,16 +86,16 @@ public partial class HorizontalGridWidget : ContainerWidget
   }
 
   internal static (float X, float Width) CalculateSize(OverflowWidget.TryGetValueDelegate tryGetWidth, 
-    OverflowWidget.TryGetValueDelegate tryGetWidthProportional, float pixelPerPercent, 
+    OverflowWidget.TryGetValueDelegate tryGetWidthProportional, float pixelsPerPercent, 
     OverflowWidget.TryGetValueDelegate tryGetLeft)
   {
-    // A fixed width wins. Otherwise the width is proportion times pixelPerPercent, and a missing
+    // A fixed width wins. Otherwise the width is proportion times pixelsPerPercent, and a missing
     // proportion counts as 1.
     if (!tryGetWidth(out float width))
     {
       if (!tryGetWidthProportional(out float proportion))
         proportion = 1;
-      width = proportion * pixelPerPercent;
+      width = proportion * pixelsPerPercent;
     }
     // If no left value is set, left stays at its default of 0.
     tryGetLeft(out float left);
@@ -103,23 +103,23 @@ public partial class HorizontalGridWidget : ContainerWidget
     return (left, width);
   }
 
-  internal delegate bool TryGetValue2Delegate(LayoutConstraints pp, out float value);
+  internal delegate bool TryGetConstraintDelegate(LayoutConstraints constraints, out float value);
   
   internal static float CalculatePixelsPerPercent(IReadOnlyList<AWidget> widgets, 
     float spacing, float parentWidth, float parentPaddingHorizontal,
     Func<AWidget, OverflowWidget.TryGetValueDelegate> tryGetWidth, 
-    TryGetValue2Delegate tryGetWidthProportional,
-    TryGetValue2Delegate tryGetLeft, 
-    TryGetValue2Delegate tryGetRight)
+    TryGetConstraintDelegate tryGetWidthProportional,
+    TryGetConstraintDelegate tryGetLeft, 
+    TryGetConstraintDelegate tryGetRight)
   {
     float totalProportion = 0;
     // Spacing is counted only between children, so n children add n-1 gaps.
     float totalPixelsWithoutProportion = widgets.Count > 1 ? (widgets.Count - 1) * spacing : 0;
     foreach (AWidget w in widgets)
     {
-      LayoutConstraints pp = w.Constraints;
-      tryGetLeft(pp, out float left);
-      tryGetRight(pp, out float right);
+      LayoutConstraints constraints = w.Constraints;
+      tryGetLeft(constraints, out float left);
+      tryGetRight(constraints, out float right);
       totalPixelsWithoutProportion += left + right;
 
       if (tryGetWidth(w).Invoke(out float width))
@@ -128,7 +128,7 @@ public partial class HorizontalGridWidget : ContainerWidget
       }
       else
       {
-        if (!tryGetWidthProportional(pp, out float proportion))
+        if (!tryGetWidthProportional(constraints, out float proportion))
           proportion = 1;
         totalProportion += proportion;
       }
@@ -144,7 +144,7 @@ public partial class HorizontalGridWidget : ContainerWidget
   internal static IReadOnlyList<AWidget> Ordered(IReadOnlyList<AWidget> widgets)
   {
     return widgets
-      .Select((item, index) => (item, index, order: item.Constraints.TryGetOrder(out int value) ? (value) : index))
+      .Select((item, index) => (item, index, order: item.Constraints.TryGetOrder(out int value) ? value : index))
       .OrderBy(it => it.order).ThenBy(it => it.index).Select(it => it.item)
       .ToList();
   }

@@ -60,7 +60,7 @@ public class VerticalGridWidget : ContainerWidget
         var y = Padding.Top;
         // Proportional heights share whatever height remains after fixed heights, spacing and
         // vertical padding are taken out.
-        var percentPixels = HorizontalGridWidget.CalculatePixelsPerPercent(widgets, Spacing, Height, Padding.Vertical,
+        var pixelsPerPercent = HorizontalGridWidget.CalculatePixelsPerPercent(widgets, Spacing, Height, Padding.Vertical,
             OverflowWidget.GetterForHeight,
             LayoutParamsUtils.TryGetHeightProportional,
             LayoutParamsUtils.TryGetTop,
@@ -68,7 +68,7 @@ public class VerticalGridWidget : ContainerWidget
         );
         foreach (var widget in widgets)
         {
-            y += LayoutChild(widget, y, percentPixels);
+            y += LayoutChild(widget, y, pixelsPerPercent);
             // Spacing is added after every child, including the last, but the final y is not used
             // to size the grid.
             y += Spacing;
