@@ -70,7 +70,6 @@ namespace Widgets.Ext
             if (!WidgetExtensions.EqualsEpsilon(Width, actualWidth, 1e-05f))
             {
                 Width = actualWidth;
-                WidgetExtensions.EqualsEpsilon(Width, actualWidth, 1e-05f);
             }
         }
 
