@@ -12,9 +12,7 @@ public static class WidgetExtensions
     {
         // Selection is (start, end). Indices past the end of the text clamp, so nothing beyond the
         // text is ever sliced.
-        var startEnd = input.Selection;
-        var start = startEnd.start;
-        var end = startEnd.end;
+        var (start, end) = input.Selection;
         var text = input.Text ?? "";
         var before = start < text.Length ? text[..start] : text;
         var after = end < text.Length ? text[end..] : "";
@@ -56,7 +54,7 @@ public static class WidgetExtensions
 
         // Resizes to the measured text only when either axis differs by more than the epsilon,
         // which avoids needless size updates.
-        var actualSize = (Vector2)font.MeasureText(text.Text, text.TextSize);
+        var actualSize = font.MeasureText(text.Text, text.TextSize);
         var currentSize = text.Size;
         if (currentSize.X.EqualsEpsilon(actualSize.X) && currentSize.Y.EqualsEpsilon(actualSize.Y))
         {
