@@ -24,7 +24,7 @@ namespace Widgets.Ext
             _itemsSource = new List<object>();
             ItemHeight = 20;
             Content = _containerWidget = new ContainerWidget();
-            SizeValue.Changed += OnPositionChanged;
+            SizeValue.Changed += OnSizeChanged;
         }
 
         private void SetItemsSource(IEnumerable<object> value)
@@ -58,20 +58,20 @@ namespace Widgets.Ext
             // container.
             Content = null;
             Content = _containerWidget;
-            OnPositionChanged();
+            OnSizeChanged();
         }
 
         /// <summary>
         /// Runs when the list is resized, and keeps every row as wide as the list. Widgets[i] lines
         /// up with _itemsSource[i] only because both are filled in the same order.
         /// </summary>
-        private void OnPositionChanged()
+        private void OnSizeChanged()
         {
             for (int i = 0; i < _itemsSource.Count; i++)
             {
-                var div = _containerWidget.Widgets[i];
-                div.Position = (0, i * ItemHeight);
-                div.Size = (Width, ItemHeight);
+                var widget = _containerWidget.Widgets[i];
+                widget.Position = (0, i * ItemHeight);
+                widget.Size = (Width, ItemHeight);
             }
         }
     }

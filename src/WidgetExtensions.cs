@@ -63,21 +63,21 @@ public static class WidgetExtensions
         text.Size = actualSize;
     }
 
-    public static void Hug(this ButtonWidget text)
+    public static void Hug(this ButtonWidget button)
     {
-        var font = text.Font;
+        var font = button.Font;
         if (font is null)
         {
             return;
         }
 
-        var actualSize = (Vector2)font.MeasureText(text.Text, text.TextSize);
-        var currentSize = text.Size;
+        var actualSize = font.MeasureText(button.Text, button.TextSize);
+        var currentSize = button.Size;
         if (currentSize.X.EqualsEpsilon(actualSize.X) && currentSize.Y.EqualsEpsilon(actualSize.Y))
         {
             return;
         }
-        text.Size = actualSize;
+        button.Size = actualSize;
     }
 
     /// <summary>
