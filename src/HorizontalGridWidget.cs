@@ -5,7 +5,7 @@ using Widgets.Core;
 
 namespace Widgets.Ext;
 
-public partial class HorizontalGridWidget : ContainerWidget
+public class HorizontalGridWidget : ContainerWidget
 {
   private readonly LayouterByChildren _layouter;
   public readonly BindableValue<float> SpacingValue = new(0f);

@@ -2,7 +2,7 @@ using Widgets.Core;
 
 namespace Widgets.Ext
 {
-    public partial class HorizontalStackWidget : ContainerWidget
+    public class HorizontalStackWidget : ContainerWidget
     {
         public float Spacing
         {

@@ -3,7 +3,7 @@ using Widgets.Core;
 
 namespace Widgets.Ext
 {
-    public partial class OverflowWidget : ContainerWidget
+    public class OverflowWidget : ContainerWidget
     {
         public Thickness Padding
         {
